@@ -31,7 +31,7 @@ namespace BradeVio
             // Index 0 of the stored preferences is the display mode.
             _displayPanel.SetDisplayMode(displayPrefs[0]);
             _displayPanel.SetVsync(displayPrefs[1] == 1);
-            _displayPanel.SetFramerate(displayPrefs[1]);
+            _displayPanel.SetFramerate(displayPrefs[2]);
 
             // Reset title menu button visuals
             DisableSelectedVisuals();

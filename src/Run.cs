@@ -1,0 +1,11 @@
+using System;
+
+namespace BradeVio
+{
+    [Serializable]
+    public class Run
+    {
+        public string Name;
+        public int Score;
+    }
+}
