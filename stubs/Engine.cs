@@ -62,7 +62,7 @@ namespace UnityEngine
                 }
 
                 StepPhysics();
-                foreach (MonoBehaviour behaviour in behaviours.Where(Running)) Send(behaviour, "Update");
+                foreach (MonoBehaviour behaviour in behaviours.Where(b => b.started && Running(b))) Send(behaviour, "Update");
 
                 foreach (Coroutine coroutine in _coroutines.ToList())
                 {
@@ -92,7 +92,6 @@ namespace UnityEngine
         /// </summary>
         internal static void Wake()
         {
-            _coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
             if (_building) return;
 
             foreach (MonoBehaviour behaviour in Live.OfType<MonoBehaviour>().ToList())
@@ -102,6 +101,9 @@ namespace UnityEngine
                 Send(behaviour, "Awake");
             }
         }
+
+        /// <summary>A behaviour's coroutines stop when its object is deactivated.</summary>
+        internal static void StopInactiveCoroutines() => _coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
 
         internal static void Send(Component target, string message, params object[] args)
         {

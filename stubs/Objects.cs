@@ -59,6 +59,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             activeSelf = value;
+            Engine.StopInactiveCoroutines();
             Engine.Wake();
         }
 
