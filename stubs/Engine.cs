@@ -24,7 +24,6 @@ namespace UnityEngine
         private static bool _building;
         private static long _frame;
         private static string _nextScene;
-        private static string _asyncScene;
         private static AsyncOperation _asyncLoad;
 
         public static string SceneName { get; private set; }
@@ -102,8 +101,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A behaviour's coroutines stop when its object is deactivated.</summary>
-        internal static void StopInactiveCoroutines() => _coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
+        /// <summary>A behaviour's coroutines stop when its object is deactivated or destroyed.</summary>
+        internal static void StopInactiveCoroutines() => _coroutines.RemoveAll(c => c.owner.destroyed || !c.owner.gameObject.activeInHierarchy);
 
         internal static void Send(Component target, string message, params object[] args)
         {
@@ -195,6 +194,7 @@ namespace UnityEngine
         {
             foreach (GameObject gameObject in _toDestroy.ToList()) Remove(gameObject.transform);
             _toDestroy.Clear();
+            StopInactiveCoroutines();
         }
 
         private static void Remove(Transform transform)
@@ -207,12 +207,12 @@ namespace UnityEngine
                 component.destroyed = true;
                 Live.Remove(component);
             }
-            _coroutines.RemoveAll(c => c.owner.destroyed);
         }
 
         private static void LoadNextScene()
         {
             foreach (Transform root in Live.OfType<Transform>().Where(t => t.parent == null).ToList()) Remove(root);
+            StopInactiveCoroutines();
             _overlaps.Clear();
 
             SceneName = _nextScene;
@@ -225,8 +225,7 @@ namespace UnityEngine
 
         internal static AsyncOperation LoadSceneAsync(string name)
         {
-            _asyncScene = name;
-            _asyncLoad = new AsyncOperation();
+            _asyncLoad = new AsyncOperation { sceneName = name };
             return _asyncLoad;
         }
 
@@ -239,7 +238,7 @@ namespace UnityEngine
             if (_asyncLoad.progress >= 0.9f && _asyncLoad.allowSceneActivation)
             {
                 _asyncLoad.progress = 1f;
-                _nextScene = _asyncScene;
+                _nextScene = _asyncLoad.sceneName;
                 _asyncLoad = null;
             }
         }
@@ -339,6 +338,8 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
+        internal string sceneName;
+
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
