@@ -36,7 +36,7 @@ namespace BradeVio
 
         private void InitializeMotion()
         {
-            _moveDir = new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), Random.Range(-1, 1));
+            _moveDir = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f));
             _moveSpeed = Random.Range(MIN_SPEED, MAX_SPEED);
         }
 

@@ -29,7 +29,7 @@ namespace BradeVio
         private void UpdateRot()
         {
             transform.Rotate(_playerShip.position - transform.position, -_playerShip.rotation.y);
-            transform.LookAt(_playerShip);
+            transform.LookAt(_playerShip, _playerShip.forward);
         }
     }
 }

@@ -85,11 +85,11 @@ namespace BradeVio
 
             transform.LookAt(mousePosition, transform.up);
 
-            // localEulerAngles reports 0 to 360, so a tilt of -5 reads as 355 and clamps to 10;
-            // the negative bound is never reached.
+            // localEulerAngles reports 0 to 360, so a tilt of -5 that reads as 355 is taken as -5
+            // before it is clamped and eased.
             Vector3 clampedRotation = new(
-                Mathf.Clamp(transform.localEulerAngles.x, -_maxRotation, _maxRotation),
-                Mathf.Clamp(transform.localEulerAngles.y, -_maxRotation, _maxRotation),
+                Mathf.Clamp(Mathf.DeltaAngle(0f, transform.localEulerAngles.x), -_maxRotation, _maxRotation),
+                Mathf.Clamp(Mathf.DeltaAngle(0f, transform.localEulerAngles.y), -_maxRotation, _maxRotation),
                 0.0f
             );
 
@@ -104,7 +104,13 @@ namespace BradeVio
             // frame rate.
             float step = 0.01f;
 
-            transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, clampedRotation, step);
+            Vector3 currentRotation = new(
+                Mathf.DeltaAngle(0f, transform.localEulerAngles.x),
+                Mathf.DeltaAngle(0f, transform.localEulerAngles.y),
+                transform.localEulerAngles.z
+            );
+
+            transform.localEulerAngles = Vector3.Lerp(currentRotation, clampedRotation, step);
         }
 
         public void ActivateTurboVisual(bool active)

@@ -136,6 +136,8 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        /// <summary>The shortest turn from current to target, from -180 to 180 degrees.</summary>
+        public static float DeltaAngle(float current, float target) => ((target - current) % 360f + 540f) % 360f - 180f;
         public static int Min(int a, int b) => Math.Min(a, b);
         public static int Max(int a, int b) => Math.Max(a, b);
     }

@@ -198,7 +198,7 @@ namespace UnityEngine
             this.localRotation = localRotation;
         }
 
-        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Transform target, Vector3? worldUp = null) => LookAt(target.position, worldUp);
 
         /// <summary>Turns the forward axis toward the point, keeping up as close to worldUp as it can.</summary>
         public void LookAt(Vector3 worldPosition, Vector3? worldUp = null)

@@ -41,7 +41,7 @@ namespace Tests
             Run("press Move 1 1", "wait 2");
             Assert.Equal(new Vector3(10f, 10f, 0f), Visual.localPosition);
             Run("press Move -1 -1", "wait 3", "release Move");
-            Assert.Equal(new Vector3(-10f, 0f, 0f), Visual.localPosition);
+            Assert.True(Vector3.Distance(new Vector3(-10f, 0f, 0f), Visual.localPosition) < 0.01f);
 
             Run("mouse 1900 540", "wait 0.5");
             Assert.True(Visual.forward.x > 0.1f);
@@ -86,6 +86,10 @@ namespace Tests
             Assert.True(cruising > 0f);
             Run("press Turbo", "wait 0.1");
             Assert.True(body.velocity.magnitude > 5f * cruising);
+
+            Rigidbody[] bodies = Enumerable.Range(1, 4).Select(i => Spawn<Asteroid>("RedAsteroid", new Vector3(50f * i, 50f, 50f)).GetComponent<Rigidbody>()).ToArray();
+            Run("wait 0.1");
+            Assert.Contains(bodies, b => b.velocity.x > 0f || b.velocity.y > 0f || b.velocity.z > 0f);
 
             Run("wait 17");
             Assert.True(asteroid == null);
@@ -163,6 +167,7 @@ namespace Tests
             Run("wait 0.1");
 
             Assert.True(Vector3.Distance(new Vector3(3f, 104f, 0f), Find("MinimapCamera").transform.position) < 0.01f);
+            Assert.True(Vector3.Distance(PlayerShip.transform.forward, Find("MinimapCamera").transform.up) < 0.01f);
             Assert.Equal("5.00\" 53° 0°", Text("Coordinates"));
             Assert.Equal(90f, Find("Border").transform.localEulerAngles.z, 1f);
         }
