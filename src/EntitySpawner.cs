@@ -77,8 +77,8 @@ namespace BradeVio
             {
                 Vector3 spawnPos = GetSpawnPos(_shipSpawnRadius);
                 Transform newShip = Instantiate(_enemyShipPrefab, spawnPos, Quaternion.identity);
-                newShip.LookAt(transform.parent.transform);
-                newShip.GetComponent<EnemyShipAI>().SetPlayerShip(transform.parent.transform);
+                newShip.LookAt(transform.parent);
+                newShip.GetComponent<EnemyShipAI>().SetPlayerShip(transform.parent);
                 GameManager.Instance.IncreaseActiveEnemies();
                 yield return new WaitForSecondsRealtime(15f);
             }

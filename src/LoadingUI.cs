@@ -53,7 +53,7 @@ namespace BradeVio
 
         private void UpdateLoadingIconRotation()
         {
-            _loadingIcon.Rotate(_loadingIcon.transform.forward, _iconRotateAngle, Space.World);
+            _loadingIcon.Rotate(_loadingIcon.forward, _iconRotateAngle, Space.World);
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace BradeVio
             Vector3 rotation = Player.Instance.GetShip().transform.localEulerAngles;
             Vector3 newRotation = new(0.0f, 0.0f, rotation.y);
 
-            _border.transform.localEulerAngles = newRotation;
+            _border.localEulerAngles = newRotation;
         }
 
         /// <summary>

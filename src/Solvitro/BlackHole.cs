@@ -28,7 +28,7 @@ namespace Solvitro
             // LookAt overwrites the whole rotation, so the 90 degree tilt about the local X axis
             // has to come after it. Swapping the two lines loses the tilt.
             _distortion.LookAt(Camera.main.transform);
-            _distortion.transform.Rotate(new Vector3(90f, 0, 0), Space.Self);
+            _distortion.Rotate(new Vector3(90f, 0, 0), Space.Self);
         }
 
         private void OnTriggerEnter(Collider other)
