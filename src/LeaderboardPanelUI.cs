@@ -31,14 +31,14 @@ namespace BradeVio
             // the last.
             foreach (Run run in _runs)
             {
-                Transform transform = Instantiate(_runUiPrefab, _scvContent);
-                transform.localPosition = new Vector3(
-                    transform.localPosition.x,
+                Transform runTransform = Instantiate(_runUiPrefab, _scvContent);
+                runTransform.localPosition = new Vector3(
+                    runTransform.localPosition.x,
                     -positionCounter * 30,
-                transform.localPosition.z
+                runTransform.localPosition.z
                 );
 
-                RunUI ui = transform.GetComponent<RunUI>();
+                RunUI ui = runTransform.GetComponent<RunUI>();
                 ui.SetNameText(run.Name);
                 ui.SetScoreText(run.Score.ToString());
                 ui.SetRankText(positionCounter.ToString());
