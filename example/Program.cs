@@ -114,7 +114,7 @@ namespace Host
         }
 
         /// <summary>
-        /// One line an active object: its name and what a player would see of it, then its children.
+        /// One line for each active object: its name and what a player would see of it, then its children.
         /// </summary>
         private static void Show(Transform transform, int depth)
         {
